@@ -1,6 +1,9 @@
 // Stand-in for Microsoft Excel and its interop assembly: a worksheet, held by a ClosedXML
-// worksheet.
+// worksheet, with its page setup. There is no printer here: PrintOut writes the job to standard
+// output.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
@@ -40,5 +43,59 @@ namespace Microsoft.Office.Interop.Excel
                 throw new InvalidOperationException("A workbook must keep at least one sheet.");
             sheet.Delete();
         }
+
+        public PageSetup PageSetup => new PageSetup(sheet.PageSetup);
+
+        // The stand-in printer: once a copy, a line that names the job, then each row of the
+        // print area as its cells' shown values separated by tabs.
+        public void PrintOut(object From, object To, object Copies, object Preview)
+        {
+            IXLRange area = sheet.PageSetup.PrintAreas.FirstOrDefault() ?? sheet.RangeUsed();
+            for (int copy = 0; copy < Convert.ToInt32(Copies); copy++)
+            {
+                Console.WriteLine("Printing sheet {0}, area {1}, paper {2}, orientation {3}, pages {4} to {5}",
+                                  sheet.Name, area.RangeAddress.ToStringFixed(), sheet.PageSetup.PaperSize,
+                                  sheet.PageSetup.PageOrientation, From, To);
+                foreach (string[] row in Shown(area)) Console.WriteLine(string.Join("\t", row));
+            }
+        }
+
+        // Each row of the range as its cells' values as they are shown.
+        internal static IEnumerable<string[]> Shown(IXLRange range)
+        {
+            return range.Rows().Select(row => row.Cells().Select(cell => cell.GetFormattedString()).ToArray());
+        }
+    }
+
+    // Margins come in points; the .xlsx keeps inches.
+    public class PageSetup
+    {
+        private readonly IXLPageSetup setup;
+
+        internal PageSetup(IXLPageSetup setup)
+        {
+            this.setup = setup;
+        }
+
+        public string PrintArea
+        {
+            set
+            {
+                setup.PrintAreas.Clear();
+                setup.PrintAreas.Add(value);
+            }
+        }
+
+        public XlPaperSize PaperSize { set => setup.PaperSize = (XLPaperSize)value; }
+        public XlPageOrientation Orientation
+        {
+            set => setup.PageOrientation = value == XlPageOrientation.xlLandscape ? XLPageOrientation.Landscape : XLPageOrientation.Portrait;
+        }
+        public double TopMargin { set => setup.Margins.Top = value / 72; }
+        public double BottomMargin { set => setup.Margins.Bottom = value / 72; }
+        public double LeftMargin { set => setup.Margins.Left = value / 72; }
+        public double RightMargin { set => setup.Margins.Right = value / 72; }
+        public double HeaderMargin { set => setup.Margins.Header = value / 72; }
+        public double FooterMargin { set => setup.Margins.Footer = value / 72; }
     }
 }
