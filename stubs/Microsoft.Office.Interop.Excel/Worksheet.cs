@@ -60,9 +60,11 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Each row of the range as its cells' values as they are shown.
+        // Each row of the range as its cells' values as they are shown; none for an empty sheet's
+        // used range, which is null.
         internal static IEnumerable<string[]> Shown(IXLRange range)
         {
+            if (range == null) return new string[0][];
             return range.Rows().Select(row => row.Cells().Select(cell => cell.GetFormattedString()).ToArray());
         }
     }
