@@ -116,6 +116,106 @@ namespace excelcs101.Tests
         }
 
         [Fact]
+        public void FormatCell()
+        {
+            excelcscls excel = Start("format.xlsx", "Sheet1");
+            Assert.Equal(0, Pass("Arial", font => excel.cellattr(2, 2, 30, 20, font, 14, 255, 0, 0, 0, 0, 255, 2, 3)));
+            Assert.Equal(0, Pass("", font => excel.cellattr(2, 2, 0, 0, font, 0, -1, 0, 0, 0, -1, 0, 4, 0)));
+            Assert.Equal(-1, Pass("", font => excel.cellattr(2, 2, 0, 0, font, 0, 256, 0, 0, -1, -1, -1, 0, 0)));
+            Assert.Equal(0, Pass(PathOf("format.xlsx"), excel.savebook));
+
+            using XLWorkbook saved = new XLWorkbook(PathOf("format.xlsx"));
+            IXLWorksheet sheet = saved.Worksheet(1);
+            Assert.Equal(30, sheet.Row(2).Height);
+            Assert.Equal(20, sheet.Column(2).Width);
+            IXLStyle style = sheet.Cell("B2").Style;
+            Assert.Equal("Arial", style.Font.FontName);
+            Assert.Equal(14, style.Font.FontSize);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), style.Font.FontColor.Color.ToArgb());
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), style.Fill.BackgroundColor.Color.ToArgb());
+            Assert.Equal(XLAlignmentVerticalValues.Center, style.Alignment.Vertical);
+            Assert.Equal(XLAlignmentHorizontalValues.Right, style.Alignment.Horizontal);
+        }
+
+        [Fact]
+        public void MergeCells()
+        {
+            excelcscls excel = Start("merge.xlsx", "Sheet1");
+            Assert.Equal(0, excel.cellmrg(3, 3, 1, 1));
+            Assert.Equal(0, Pass(PathOf("merge.xlsx"), excel.savebook));
+
+            using XLWorkbook saved = new XLWorkbook(PathOf("merge.xlsx"));
+            Assert.Equal("A1:C3", saved.Worksheet(1).MergedRanges.Single().RangeAddress.ToString());
+        }
+
+        [Fact]
+        public void RuleBorders()
+        {
+            excelcscls excel = Start("borders.xlsx", "Sheet1");
+            Assert.Equal(0, excel.keisen01(2, 2, 4, 4, 1, 4, 255, 0, 0, 2, 3, 0, 255, 0, 5, 1, 0, 0, 255, 6, 2, 0, 0, 0));
+            Assert.Equal(0, excel.keisen02(2, 2, 4, 4, 1, 1, 3, 0, 128, 0));
+            Assert.Equal(-1, excel.keisen02(2, 2, 4, 4, 1, 1, 3, 0, 300, 0));
+            Assert.Equal(0, Pass(PathOf("borders.xlsx"), excel.savebook));
+
+            using XLWorkbook saved = new XLWorkbook(PathOf("borders.xlsx"));
+            IXLWorksheet sheet = saved.Worksheet(1);
+            IXLBorder corner = sheet.Cell("B2").Style.Border, opposite = sheet.Cell("D4").Style.Border;
+            Assert.Equal(XLBorderStyleValues.Thick, corner.TopBorder);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), corner.TopBorderColor.Color.ToArgb());
+            Assert.Equal(XLBorderStyleValues.Dotted, corner.LeftBorder);
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), corner.LeftBorderColor.Color.ToArgb());
+            Assert.Equal(XLBorderStyleValues.MediumDashed, opposite.BottomBorder);
+            Assert.Equal(XLBorderStyleValues.Double, opposite.RightBorder);
+            Assert.Equal(XLBorderStyleValues.None, sheet.Cell("C3").Style.Border.TopBorder);
+            Assert.Equal(XLBorderStyleValues.None, sheet.Cell("C3").Style.Border.LeftBorder);
+
+            Assert.Equal(XLBorderStyleValues.Medium, corner.BottomBorder);
+            Assert.Equal(System.Drawing.Color.FromArgb(0, 128, 0).ToArgb(), corner.BottomBorderColor.Color.ToArgb());
+            Assert.Equal(XLBorderStyleValues.Thin, corner.RightBorder);
+            Assert.Equal(XLBorderStyleValues.Medium, sheet.Cell("D3").Style.Border.BottomBorder);
+        }
+
+        [Fact]
+        public void SetUpPage()
+        {
+            excelcscls excel = Start("page.xlsx", "Sheet1");
+            Assert.Equal(0, excel.setprint(1, 1, 5, 3, 8, 2, 20, 10, 15, 15, 5, 5));
+            Assert.Equal(0, excel.setprint(1, 1, 5, 3, 7, 3, 20, 10, 15, 15, 5, 5));
+            Assert.Equal(0, Pass(PathOf("page.xlsx"), excel.savebook));
+
+            using XLWorkbook saved = new XLWorkbook(PathOf("page.xlsx"));
+            IXLPageSetup page = saved.Worksheet(1).PageSetup;
+            Assert.Equal("$A$1:$C$5", page.PrintAreas.Single().RangeAddress.ToStringFixed());
+            Assert.Equal(XLPaperSize.A3Paper, page.PaperSize);
+            Assert.Equal(XLPageOrientation.Landscape, page.PageOrientation);
+            Assert.Equal(20 / 25.4, page.Margins.Top, 6);
+            Assert.Equal(10 / 25.4, page.Margins.Bottom, 6);
+            Assert.Equal(5 / 25.4, page.Margins.Footer, 6);
+        }
+
+        [Fact]
+        public void PrintPages()
+        {
+            excelcscls excel = Start("print.xlsx", "Sheet1");
+            Assert.Equal(0, Pass("item", text => excel.wcellstr(1, 1, text)));
+            Assert.Equal(0, excel.wcellval(1, 2, 7));
+            Assert.Equal(0, excel.setprint(1, 1, 1, 2, 9, 1, 10, 10, 10, 10, 5, 5));
+
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                Assert.Equal(0, excel.printout(1, 2, 2));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Equal(2, printed.ToString().Split('\n').Count(line => line.TrimEnd() == "item\t7"));
+        }
+
+        [Fact]
         public void DirectoryHoldsTheLibrary()
         {
             Assert.True(File.Exists(Path.Combine(new excelcscls().cdirectory(), "excelcs101.dll")));

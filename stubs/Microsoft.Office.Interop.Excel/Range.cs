@@ -176,7 +176,7 @@ namespace Microsoft.Office.Interop.Excel
         private readonly XlBordersIndex index;
         private XlBorderWeight weight = XlBorderWeight.xlThin;
         private XlLineStyle lineStyle = XlLineStyle.xlContinuous;
-        private XLColor color = XLColor.Black;
+        private XLColor color;
 
         internal Border(IXLRange range, XlBordersIndex index)
         {
@@ -210,23 +210,41 @@ namespace Microsoft.Office.Interop.Excel
                 default: style = XLBorderStyleValues.None; break;
             }
 
+            // The colour is written only once it is set, so that a line keeps the one it had.
             IXLAddress last = range.RangeAddress.LastAddress;
+            IXLBorder lines;
             switch (index)
             {
                 case XlBordersIndex.xlEdgeTop:
-                    range.FirstRow().Style.Border.SetTopBorder(style).Border.SetTopBorderColor(color); break;
+                    lines = range.FirstRow().Style.Border;
+                    lines.TopBorder = style;
+                    if (color != null) lines.TopBorderColor = color;
+                    break;
                 case XlBordersIndex.xlEdgeBottom:
-                    range.LastRow().Style.Border.SetBottomBorder(style).Border.SetBottomBorderColor(color); break;
+                    lines = range.LastRow().Style.Border;
+                    lines.BottomBorder = style;
+                    if (color != null) lines.BottomBorderColor = color;
+                    break;
                 case XlBordersIndex.xlEdgeLeft:
-                    range.FirstColumn().Style.Border.SetLeftBorder(style).Border.SetLeftBorderColor(color); break;
+                    lines = range.FirstColumn().Style.Border;
+                    lines.LeftBorder = style;
+                    if (color != null) lines.LeftBorderColor = color;
+                    break;
                 case XlBordersIndex.xlEdgeRight:
-                    range.LastColumn().Style.Border.SetRightBorder(style).Border.SetRightBorderColor(color); break;
+                    lines = range.LastColumn().Style.Border;
+                    lines.RightBorder = style;
+                    if (color != null) lines.RightBorderColor = color;
+                    break;
                 case XlBordersIndex.xlInsideHorizontal:
-                    range.Cells(cell => cell.Address.RowNumber < last.RowNumber).Style.Border
-                         .SetBottomBorder(style).Border.SetBottomBorderColor(color); break;
+                    lines = range.Cells(cell => cell.Address.RowNumber < last.RowNumber).Style.Border;
+                    lines.BottomBorder = style;
+                    if (color != null) lines.BottomBorderColor = color;
+                    break;
                 case XlBordersIndex.xlInsideVertical:
-                    range.Cells(cell => cell.Address.ColumnNumber < last.ColumnNumber).Style.Border
-                         .SetRightBorder(style).Border.SetRightBorderColor(color); break;
+                    lines = range.Cells(cell => cell.Address.ColumnNumber < last.ColumnNumber).Style.Border;
+                    lines.RightBorder = style;
+                    if (color != null) lines.RightBorderColor = color;
+                    break;
             }
         }
     }
