@@ -216,6 +216,39 @@ namespace excelcs101.Tests
         }
 
         [Fact]
+        public void SaveAsCsv()
+        {
+            excelcscls excel = Start("csv.xlsx", "Sheet1");
+            Assert.Equal(0, Pass("a,b", text => excel.wcellstr(1, 1, text)));
+            Assert.Equal(0, Pass("Grüße", text => excel.wcellstr(1, 2, text)));
+            Assert.Equal(0, excel.wcellval(2, 1, 5));
+            Assert.Equal(0, Pass(PathOf("x.csv"), excel.savebook));
+            Assert.Equal(0, Pass(PathOf("y.CSV"), excel.savebook));
+            Assert.Equal(0, Pass(PathOf("u.csv"), excel.savebooku));
+
+            Assert.Equal("\"a,b\",Grüße\r\n5,\r\n", File.ReadAllText(PathOf("x.csv")));
+            Assert.Equal(File.ReadAllBytes(PathOf("x.csv")), File.ReadAllBytes(PathOf("y.CSV")));
+            byte[] utf8 = File.ReadAllBytes(PathOf("u.csv"));
+            Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF }, utf8.Take(3));
+            Assert.Equal(File.ReadAllBytes(PathOf("x.csv")), utf8.Skip(3));
+        }
+
+        [Fact]
+        public void SaveAsPdf()
+        {
+            excelcscls excel = Start("pdf.xlsx", "Sheet1");
+            Assert.Equal(0, Pass("Total (all)", text => excel.wcellstr(1, 1, text)));
+            Assert.Equal(0, excel.wcellval(1, 2, 42));
+            Assert.Equal(0, Pass(PathOf("x.pdf"), excel.savebook));
+            Assert.Equal(-1, Pass(PathOf("missing/x.pdf"), excel.savebook));
+
+            string pdf = File.ReadAllText(PathOf("x.pdf"));
+            Assert.StartsWith("%PDF", pdf);
+            Assert.Contains("(Total \\(all\\)   42)", pdf);
+            Assert.False(File.Exists(PathOf("pdf.xlsx")));
+        }
+
+        [Fact]
         public void DirectoryHoldsTheLibrary()
         {
             Assert.True(File.Exists(Path.Combine(new excelcscls().cdirectory(), "excelcs101.dll")));
