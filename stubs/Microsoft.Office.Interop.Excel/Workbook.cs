@@ -29,10 +29,13 @@ namespace Microsoft.Office.Interop.Excel
                            object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode,
                            object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
-            // 62 is CSV in UTF-8, which Excel writes with a byte order mark.
-            if (Convert.ToInt32(FileFormat) == (int)XlFileFormat.xlCSV) WriteCsv((string)Filename, Encoding.Default);
-            else if (Convert.ToInt32(FileFormat) == 62) WriteCsv((string)Filename, new UTF8Encoding(true));
-            else book.SaveAs((string)Filename);
+            switch (Convert.ToInt32(FileFormat))
+            {
+                case (int)XlFileFormat.xlCSV: WriteCsv((string)Filename, Encoding.Default); break;
+                // 62 is CSV in UTF-8, which Excel writes with a byte order mark.
+                case 62: WriteCsv((string)Filename, new UTF8Encoding(true)); break;
+                default: book.SaveAs((string)Filename); break;
+            }
         }
 
         // The active sheet's used range, a line a row; a value holding a comma, a quote or a line
