@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
-using excelcs101;
 using Xunit;
 
 namespace excelcs101.Tests
