@@ -434,10 +434,14 @@ namespace excelcs101
         {
             try
             {
-                // Quit ends the application. The forced collection helps release the COM wrappers
-                // that still hold the process.
+                // Quit ends the application. The fields are cleared so that the forced collection
+                // can release the COM wrappers that still hold the process.
                 excelapp.Quit();
                 excelapp = null;
+                workbooks = null;
+                workbook = null;
+                worksheet = null;
+                range = null;
                 GC.Collect();
             }
             catch (Exception ex)
