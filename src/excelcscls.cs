@@ -166,7 +166,7 @@ namespace excelcs101
                 range = worksheet.get_Range(str101, Type.Missing);
                 // The integer is written as its string form, so the spreadsheet application
                 // decides how to interpret the text.
-                range.Value2 = (object)val01.ToString();
+                range.Value2 = val01.ToString();
             }
             catch (Exception ex)
             {
@@ -182,7 +182,7 @@ namespace excelcs101
                 str201 = (string)excelapp.ConvertFormula(str201, XlReferenceStyle.xlR1C1, XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
                 range = worksheet.get_Range(str201, Type.Missing);
                 string str101 = new string(str01);
-                range.Value2 = (object)str101;
+                range.Value2 = str101;
             }
             catch (Exception ex)
             {
@@ -200,7 +200,7 @@ namespace excelcs101
                 string str101 = new string(str01);
                 // Assigning to Formula rather than Value2 makes text beginning with "=" get
                 // evaluated.
-                range.Formula = (object)str101;
+                range.Formula = str101;
             }
             catch (Exception ex)
             {
@@ -222,11 +222,11 @@ namespace excelcs101
 
                 // A zero for height, width or size, or an empty font name, leaves that attribute
                 // unchanged.
-                if (h1 != 0) range.RowHeight = (object)h1;
-                if (w1 != 0) range.ColumnWidth = (object)w1;
+                if (h1 != 0) range.RowHeight = h1;
+                if (w1 != 0) range.ColumnWidth = w1;
                 string str101 = new string(font1);
-                if (str101 != "") range.Font.Name = (object)str101;
-                if (size1 != 0) range.Font.Size = (object)size1;
+                if (str101 != "") range.Font.Name = str101;
+                if (size1 != 0) range.Font.Size = size1;
                 // -1 in any of the three channels skips the colour. FromArgb throws for values
                 // outside 0..255, and that is reported as -1. ToOle gives the BGR integer the
                 // Interop Color property expects.
@@ -235,13 +235,13 @@ namespace excelcs101
 
                 // Alignment codes are 1 = top/left, 2 = center and 3 = bottom/right. Any other
                 // value leaves the alignment unchanged.
-                if (valign == 1) range.VerticalAlignment = (object)XlVAlign.xlVAlignTop;
-                else if (valign == 2) range.VerticalAlignment = (object)XlVAlign.xlVAlignCenter;
-                else if (valign == 3) range.VerticalAlignment = (object)XlVAlign.xlVAlignBottom;
+                if (valign == 1) range.VerticalAlignment = XlVAlign.xlVAlignTop;
+                else if (valign == 2) range.VerticalAlignment = XlVAlign.xlVAlignCenter;
+                else if (valign == 3) range.VerticalAlignment = XlVAlign.xlVAlignBottom;
 
-                if (halign == 1) range.HorizontalAlignment = (object)XlHAlign.xlHAlignLeft;
-                else if (halign == 2) range.HorizontalAlignment = (object)XlHAlign.xlHAlignCenter;
-                else if (halign == 3) range.HorizontalAlignment = (object)XlHAlign.xlHAlignRight;
+                if (halign == 1) range.HorizontalAlignment = XlHAlign.xlHAlignLeft;
+                else if (halign == 2) range.HorizontalAlignment = XlHAlign.xlHAlignCenter;
+                else if (halign == 3) range.HorizontalAlignment = XlHAlign.xlHAlignRight;
             }
             catch (Exception ex)
             {
@@ -263,7 +263,7 @@ namespace excelcs101
                 // The two corner addresses span the rectangle, whichever order the corners are
                 // given in.
                 range = worksheet.get_Range(str201, str202);
-                range.MergeCells = (object)true;
+                range.MergeCells = true;
             }
             catch (Exception ex)
             {
