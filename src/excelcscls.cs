@@ -42,15 +42,15 @@ namespace excelcs101
         /// opened; otherwise a new blank workbook is created, and that path is used only by a later
         /// save.
         /// </summary>
-        public unsafe int opnbook(char* str01)
+        public unsafe int opnbook(char* path)
         {
-            string str101 = new string(str01);
+            string filename = new string(path);
 
             workbooks = excelapp.Workbooks;
 
-            if (System.IO.File.Exists(str101))
+            if (System.IO.File.Exists(filename))
             {
-                workbook = workbooks.Open(str101, Type.Missing, Type.Missing, Type.Missing,
+                workbook = workbooks.Open(filename, Type.Missing, Type.Missing, Type.Missing,
                                        Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                         Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                         Type.Missing, Type.Missing, Type.Missing);
@@ -74,9 +74,9 @@ namespace excelcs101
         /// This requires a workbook already opened with opnbook. The found or created sheet becomes
         /// the target of all cell calls.
         /// </summary>
-        public unsafe int opnsheet(char* str01)
+        public unsafe int opnsheet(char* name)
         {
-            string str101 = new string(str01);
+            string sheetname = new string(name);
             int xcount = 0;
             int isfind = 0;
 
@@ -84,7 +84,7 @@ namespace excelcs101
             {
                 // The name match ignores case, so "Sheet1" and "SHEET1" select the same sheet. The
                 // loop stops at the first match.
-                if( string.Compare(str101, ws.Name, true) == 0)
+                if( string.Compare(sheetname, ws.Name, true) == 0)
                 {
                     // xcount is incremented before the break, so it holds the 1-based position of
                     // the match. That is the index Worksheets[] expects. Without this increment
@@ -106,7 +106,7 @@ namespace excelcs101
                 // throw if the name is not valid for a sheet, and this method has no catch around
                 // it.
                 worksheet = (Worksheet)workbook.Worksheets.Add(Type.Missing, Type.Missing, 1, XlWBATemplate.xlWBATWorksheet);
-                worksheet.Name = str101;
+                worksheet.Name = sheetname;
             }
 
             if (worksheet == null)
@@ -174,15 +174,14 @@ namespace excelcs101
             }
             return (0);
         }
-        public unsafe int wcellstr(int y1, int x1, char* str01)
+        public unsafe int wcellstr(int y1, int x1, char* text)
         {
             try
             {
                 string str201 = "R" + y1.ToString() + "C" + x1.ToString();
                 str201 = (string)excelapp.ConvertFormula(str201, XlReferenceStyle.xlR1C1, XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
                 range = worksheet.get_Range(str201, Type.Missing);
-                string str101 = new string(str01);
-                range.Value2 = str101;
+                range.Value2 = new string(text);
             }
             catch (Exception ex)
             {
@@ -190,17 +189,16 @@ namespace excelcs101
             }
             return (0);
         }
-        public unsafe int wcellfx(int y1, int x1, char* str01)
+        public unsafe int wcellfx(int y1, int x1, char* formula)
         {
             try
             {
                 string str201 = "R" + y1.ToString() + "C" + x1.ToString();
                 str201 = (string)excelapp.ConvertFormula(str201, XlReferenceStyle.xlR1C1, XlReferenceStyle.xlA1, Type.Missing, Type.Missing);
                 range = worksheet.get_Range(str201, Type.Missing);
-                string str101 = new string(str01);
                 // Assigning to Formula rather than Value2 makes text beginning with "=" get
                 // evaluated.
-                range.Formula = str101;
+                range.Formula = new string(formula);
             }
             catch (Exception ex)
             {
@@ -224,8 +222,8 @@ namespace excelcs101
                 // unchanged.
                 if (h1 != 0) range.RowHeight = h1;
                 if (w1 != 0) range.ColumnWidth = w1;
-                string str101 = new string(font1);
-                if (str101 != "") range.Font.Name = str101;
+                string fontname = new string(font1);
+                if (fontname != "") range.Font.Name = fontname;
                 if (size1 != 0) range.Font.Size = size1;
                 // -1 in any of the three channels skips the colour. FromArgb throws for values
                 // outside 0..255, and that is reported as -1. ToOle gives the BGR integer the
@@ -327,29 +325,29 @@ namespace excelcs101
             }
             return (0);
         }
-        public unsafe int savebook(char* str01)
+        public unsafe int savebook(char* path)
         {
-            string str101 = new string(str01);
+            string filename = new string(path);
 
             try
             {
                 // The format is chosen only by the file extension, compared without regard to
                 // case. Any extension other than .csv or .pdf is saved as an Open XML workbook.
-                if (0 == string.Compare(".csv", Path.GetExtension(str101), true) )
+                if (0 == string.Compare(".csv", Path.GetExtension(filename), true) )
                 {
-                    workbook.SaveAs(str101, XlFileFormat.xlCSV, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+                    workbook.SaveAs(filename, XlFileFormat.xlCSV, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                         XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 }
-                else if (0 == string.Compare(".pdf", Path.GetExtension(str101), true))
+                else if (0 == string.Compare(".pdf", Path.GetExtension(filename), true))
                 {
                     // This exports the whole workbook to PDF. It does not change the file the
                     // workbook is saved to.
-                    workbook.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, str101, Type.Missing, Type.Missing, Type.Missing,
+                    workbook.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, filename, Type.Missing, Type.Missing, Type.Missing,
                         Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 }
                 else
                 {
-                    workbook.SaveAs(str101, XlFileFormat.xlOpenXMLWorkbook, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+                    workbook.SaveAs(filename, XlFileFormat.xlOpenXMLWorkbook, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                         XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 }     
             }
@@ -362,28 +360,28 @@ namespace excelcs101
             workbook.Saved = true;
             return (0);
         }
-        public unsafe int savebooku(char* str01)
+        public unsafe int savebooku(char* path)
         {
-            string str101 = new string(str01);
+            string filename = new string(path);
 
             try
             {
-                if (0 == string.Compare(".csv", Path.GetExtension(str101), true) )
+                if (0 == string.Compare(".csv", Path.GetExtension(filename), true) )
                 {
                     // This passes the raw file format number 62 instead of XlFileFormat.xlCSV,
                     // which is the only difference from savebook. Keep the two methods' other
                     // branches in step when changing either one.
-                    workbook.SaveAs(str101, 62, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+                    workbook.SaveAs(filename, 62, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                         XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 }
-                else if (0 == string.Compare(".pdf", Path.GetExtension(str101), true))
+                else if (0 == string.Compare(".pdf", Path.GetExtension(filename), true))
                 {
-                    workbook.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, str101, Type.Missing, Type.Missing, Type.Missing,
+                    workbook.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, filename, Type.Missing, Type.Missing, Type.Missing,
                         Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 }
                 else
                 {
-                    workbook.SaveAs(str101, XlFileFormat.xlOpenXMLWorkbook, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+                    workbook.SaveAs(filename, XlFileFormat.xlOpenXMLWorkbook, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                         XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 }     
             }
